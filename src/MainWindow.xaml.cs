@@ -51,11 +51,12 @@ namespace UpdateTool
             }
             catch (Exception e)
             {
+                Arguments.Error = e.Message;
                 MessageBlock.Text = Arguments.Error;
             }
             finally
             {
-                ExitUpdate();
+                if (string.IsNullOrEmpty(Arguments.Error)) ExitUpdate();
             }
         }
 
