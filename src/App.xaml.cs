@@ -63,6 +63,7 @@ namespace UpdateTool
             }
             catch (Exception e1)
             {
+                Arguments.Error = e1.Message;
             }
         }
 
