@@ -71,8 +71,14 @@ namespace UpdateTool
                                        }
                                    });
             await tasks1;
-            if (!string.IsNullOrEmpty(Arguments.ApplicationName)) Process.Start(Arguments.ApplicationName);
-            Application.Current.Shutdown(0);
+            try
+            {
+                if (!string.IsNullOrEmpty(Arguments.ApplicationName)) Process.Start(Arguments.ApplicationName);
+            }
+            finally
+            {
+                Application.Current.Shutdown(0);
+            }
         }
 
         void MainWindow_OnMouseMove(object sender, MouseEventArgs e)
