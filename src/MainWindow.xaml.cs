@@ -35,7 +35,7 @@ namespace UpdateTool
         {
             try
             {
-                var tasks1 = Task.Factory.StartNew(() =>
+                var unzipTask = Task.Factory.StartNew(() =>
                  {
                      var path = Utils.GetCurrentDirectory();
                      var zip = Arguments.ZipFile;
@@ -46,8 +46,8 @@ namespace UpdateTool
                      path = path.Substring(0, path.Length - removestr.Length);
                      CompressHelper.UnZip(zip, path);
                  });
-                await tasks1;
-                if (tasks1.IsCompleted) MessageBlock.Text = "升级完成……";
+                await unzipTask;
+                if (unzipTask.IsCompleted) MessageBlock.Text = "升级完成……";
             }
             catch (Exception e)
             {
@@ -62,7 +62,7 @@ namespace UpdateTool
 
         private async Task ExitUpdate()
         {
-            var tasks1 = Task.Factory.StartNew(() =>
+            var countdownTask = Task.Factory.StartNew(() =>
                                    {
                                        for (var i = 0; i < 5; i++)
                                        {
@@ -70,7 +70,7 @@ namespace UpdateTool
                                            Thread.Sleep(1000);
                                        }
                                    });
-            await tasks1;
+            await countdownTask;
             try
             {
                 if (!string.IsNullOrEmpty(Arguments.ApplicationName)) Process.Start(Arguments.ApplicationName);
