@@ -66,7 +66,7 @@ namespace UpdateTool
                                    {
                                        for (var i = 0; i < 5; i++)
                                        {
-                                           this.Dispatcher.Invoke(new Action(() => { MessageBlock.Text = string.Format("升级完成 {0} ……", 5 - i); }));
+                                           this.Dispatcher.Invoke(() => { MessageBlock.Text = string.Format("升级完成 {0} ……", 5 - i); });
                                            Thread.Sleep(1000);
                                        }
                                    });
