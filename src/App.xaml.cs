@@ -70,7 +70,7 @@ namespace UpdateTool
         void CheckIsStart()
         {
             var current = System.Diagnostics.Process.GetCurrentProcess();
-            var processName = System.Diagnostics.Process.GetCurrentProcess().MainModule.ModuleName.ToLower();
+            var processName = current.MainModule.ModuleName.ToLower();
             processName = processName.Substring(0, processName.Length - 4);
             var list = System.Diagnostics.Process
                 .GetProcesses()
